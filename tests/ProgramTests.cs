@@ -14,8 +14,9 @@ public class ProgramTests
         string folder = Directory.CreateTempSubdirectory().FullName;
         foreach (var (name, data) in files)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, name)));
-            File.WriteAllBytes(Path.Combine(folder, name), data);
+            string path = Path.Combine(folder, name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllBytes(path, data);
         }
         Assembly.Load("Program").EntryPoint.Invoke(null, new object[] { new[] { folder } });
         return files.Select(f => File.ReadAllBytes(Path.Combine(folder, f.Name))).ToArray();
